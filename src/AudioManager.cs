@@ -48,13 +48,13 @@ public class AudioManager : MonoBehaviour {
 
 	public void SetMasterVolume(float volume)
 	{
+		//cada source guarda su volumen propio y su fade, escalados al nuevo master
+		float scale = volume / m_masterVolume;
 		m_masterVolume = volume;
-		m_backgroundMusic.m_audio.volume = m_masterVolume;
-		m_backgroundMusic.m_speedVolume = 0;
+		ScaleCustomAudioSource(m_backgroundMusic, scale);
 		for(int i=0;i<m_listSounds.Count;i++)
 		{
-			m_listSounds[i].m_audio.volume = m_masterVolume;
-			m_listSounds[i].m_speedVolume = 0;
+			ScaleCustomAudioSource(m_listSounds[i], scale);
 		}
 	}
 
@@ -77,7 +77,8 @@ public class AudioManager : MonoBehaviour {
 		{
 			return;
 		}
-		if(ReferenceEquals(m_backgroundMusic.m_audio.clip, clip) && m_backgroundMusic.m_audio.isPlaying)
+		//la misma musica en fade out vuelve a empezar
+		if(ReferenceEquals(m_backgroundMusic.m_audio.clip, clip) && m_backgroundMusic.m_audio.isPlaying && m_backgroundMusic.m_speedVolume >= 0)
 		{
 			return;
 		}
@@ -111,7 +112,7 @@ public class AudioManager : MonoBehaviour {
 
 	public void ContinueBackgroundMusic(float fadeInTime = 0)
 	{
-		StartBackgroundMusic(m_backgroundMusic.m_audio.clip, true, m_backgroundMusic.m_targetVolume, fadeInTime);
+		StartBackgroundMusic(m_backgroundMusic.m_audio.clip, true, m_backgroundMusic.m_volume, fadeInTime);
 	}
 
 	public void ChangeBackgroundMusic(AudioClip clip, float fadeOutTime = 0, float fadeInTime = 0, bool loop = true, float volume = 1.0f)
@@ -123,7 +124,7 @@ public class AudioManager : MonoBehaviour {
 		{
 			return;
 		}
-		if(ReferenceEquals(m_backgroundMusic.m_audio.clip, clip) && m_backgroundMusic.m_audio.isPlaying)
+		if(ReferenceEquals(m_backgroundMusic.m_audio.clip, clip) && m_backgroundMusic.m_audio.isPlaying && m_backgroundMusic.m_speedVolume >= 0)
 		{
 			return;
 		}
@@ -239,6 +240,7 @@ public class AudioManager : MonoBehaviour {
 	{
 		audio.m_audio.clip = clip;
 		audio.m_audio.loop = loop;
+		audio.m_volume = volume;
 		if(fadeInTime <= Mathf.Epsilon)
 		{
 			audio.m_audio.volume = volume * m_masterVolume;
@@ -251,5 +253,24 @@ public class AudioManager : MonoBehaviour {
 			audio.m_speedVolume = audio.m_targetVolume / fadeInTime;
 		}
 		audio.m_audio.Play();
+	}
+
+	void ScaleCustomAudioSource(CustomAudioSource audio, float scale)
+	{
+		if(audio.m_speedVolume == 0)
+		{
+			audio.m_audio.volume = audio.m_volume * m_masterVolume;
+		}
+		else if(audio.m_speedVolume < 0 && m_masterVolume <= Mathf.Epsilon)
+		{
+			//un fade out sin volumen ya ha terminado
+			audio.Stop();
+		}
+		else
+		{
+			audio.m_audio.volume *= scale;
+			audio.m_targetVolume *= scale;
+			audio.m_speedVolume *= scale;
+		}
 	}
 }

@@ -6,6 +6,8 @@ public class CustomAudioSource
 	public AudioSource m_audio;
 	public float m_speedVolume = 0;
 	public float m_targetVolume = 1.0f;
+	//su volumen propio, sin el master
+	public float m_volume = 1.0f;
 
 	public void Update()
 	{

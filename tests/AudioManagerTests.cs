@@ -129,6 +129,13 @@ public class AudioManagerTests
 		s.pAudioManager.ChangeBackgroundMusic(a);
 		Assert.Same(a, s.Music.clip);
 		Assert.True(s.Music.isPlaying);
+
+		//volver a la misma musica durante su fade out
+		s.pAudioManager.ChangeBackgroundMusic(b, 1.0f);
+		s.pAudioManager.ChangeBackgroundMusic(a, 1.0f);
+		s.Frames(4);
+		Assert.Same(a, s.Music.clip);
+		Assert.True(s.Music.isPlaying);
 	}
 
 	[Fact]
@@ -140,12 +147,29 @@ public class AudioManagerTests
 		Assert.Same(a, s.Music.clip);
 		Assert.True(s.Music.isPlaying);
 		Assert.Equal(1.0f, s.Music.volume);
+
+		//tras un fade out, a su propio volumen por el master
+		s.pAudioManager.SetMasterVolume(0.5f);
+		s.pAudioManager.StartBackgroundMusic(b, true, 0.5f);
+		s.pAudioManager.StopBackgroundMusic(1.0f);
+		s.Frames(4);
+		s.pAudioManager.ContinueBackgroundMusic();
+		Assert.True(s.Music.isPlaying);
+		Assert.Equal(0.25f, s.Music.volume);
+
+		//y antes de que el fade out termine
+		s.pAudioManager.StopBackgroundMusic(1.0f);
+		s.Frames(1);
+		s.pAudioManager.ContinueBackgroundMusic();
+		s.Frames(4);
+		Assert.True(s.Music.isPlaying);
+		Assert.Equal(0.25f, s.Music.volume);
 	}
 
 	[Fact]
 	public void SetMasterVolumeScalesEverySourceAndLaterSounds()
 	{
-		s.pAudioManager.PlaySound(a);
+		int idA = s.pAudioManager.PlaySound(a);
 		s.pAudioManager.SetMasterVolume(0.5f);
 		Assert.All(s.pGameObject.GetComponents<AudioSource>(), source => Assert.Equal(0.5f, source.volume));
 
@@ -153,6 +177,21 @@ public class AudioManagerTests
 		Assert.Equal(0.25f, s.Sounds[id].volume);
 		s.pAudioManager.StartBackgroundMusic(a);
 		Assert.Equal(0.5f, s.Music.volume);
+
+		//cada sonido guarda su volumen y su fade out sigue hasta pararlo
+		s.pAudioManager.StopSound(idA, 1.0f);
+		s.pAudioManager.SetMasterVolume(1.0f);
+		Assert.Equal(0.5f, s.Sounds[id].volume);
+		s.Frames(4);
+		Assert.False(s.Sounds[idA].isPlaying);
+
+		//sin volumen, el fade out termina y los demas vuelven luego a su volumen
+		idA = s.pAudioManager.PlaySound(a);
+		s.pAudioManager.StopSound(idA, 1.0f);
+		s.pAudioManager.SetMasterVolume(0);
+		s.pAudioManager.SetMasterVolume(0.5f);
+		Assert.False(s.Sounds[idA].isPlaying);
+		Assert.Equal(0.25f, s.Sounds[id].volume);
 	}
 
 	[Fact]
