@@ -78,7 +78,7 @@ public class AudioManager : MonoBehaviour {
 			return;
 		}
 		//la misma musica en fade out vuelve a empezar
-		if(ReferenceEquals(m_backgroundMusic.m_audio.clip, clip) && m_backgroundMusic.m_audio.isPlaying && m_backgroundMusic.m_speedVolume >= 0)
+		if(m_backgroundMusic.m_audio.clip == clip && m_backgroundMusic.m_audio.isPlaying && m_backgroundMusic.m_speedVolume >= 0)
 		{
 			return;
 		}
@@ -124,7 +124,7 @@ public class AudioManager : MonoBehaviour {
 		{
 			return;
 		}
-		if(ReferenceEquals(m_backgroundMusic.m_audio.clip, clip) && m_backgroundMusic.m_audio.isPlaying && m_backgroundMusic.m_speedVolume >= 0)
+		if(m_backgroundMusic.m_audio.clip == clip && m_backgroundMusic.m_audio.isPlaying && m_backgroundMusic.m_speedVolume >= 0)
 		{
 			return;
 		}
