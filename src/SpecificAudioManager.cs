@@ -490,7 +490,7 @@ public class SpecificAudioManager : MonoBehaviour
 		int iCrtNumPallets = LogicsManager.Instance.GetLogics().pLevelManager.crtNumOfPelletsEaten;
 		if(iNumTotalPellets > 0 && iCrtNumPallets > 0)
 		{
-			float fPerSound = (float)iNumTotalPellets / (float)audiosBackgroundNormal.Length;
+			float fPerSound = (float)iNumTotalPellets / audiosBackgroundNormal.Length;
 			iNumSound = Mathf.FloorToInt(iCrtNumPallets / fPerSound);
 		}
 		if(iNumSound >= audiosBackgroundNormal.Length)
