@@ -487,11 +487,11 @@ public class SpecificAudioManager : MonoBehaviour
 		//no hay ningun estado especial - play normal audio and decide if crescendo based on num of pellets eaten
 		int iNumSound = 0;
 		int iNumTotalPellets = LogicsManager.Instance.GetLogics().pLevelManager.totalNumOfPelletsToEat;
-		int iCrtNumPallets = LogicsManager.Instance.GetLogics().pLevelManager.crtNumOfPelletsEaten;
-		if(iNumTotalPellets > 0 && iCrtNumPallets > 0)
+		int iCrtNumPellets = LogicsManager.Instance.GetLogics().pLevelManager.crtNumOfPelletsEaten;
+		if(iNumTotalPellets > 0 && iCrtNumPellets > 0)
 		{
 			float fPerSound = (float)iNumTotalPellets / audiosBackgroundNormal.Length;
-			iNumSound = Mathf.FloorToInt(iCrtNumPallets / fPerSound);
+			iNumSound = Mathf.FloorToInt(iCrtNumPellets / fPerSound);
 		}
 		if(iNumSound >= audiosBackgroundNormal.Length)
 		{
